@@ -6,7 +6,7 @@ namespace IP_Range_Deaggregator
   static class Program
   {
     /// <summary>
-    /// Itt kezd≈ëdik el az alkalmaz√°s.
+    /// Itt kezdődik el az alkalmazás.
     /// </summary>
     [STAThread]
     static void Main()
