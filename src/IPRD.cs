@@ -176,10 +176,9 @@ namespace IP_Range_Deaggregator
     private static void DeaggregationRecursion(string First, string Last, ref ArrayList deagg, string CheckIP, int CheckNetmask)
     {
       string checkIP_bin = ConvertIPToBinaryString(CheckIP);
-      string smallStart = checkIP_bin.Substring(0,CheckNetmask).PadRight(32,'0');
       string smallEnd = checkIP_bin.Substring(0,CheckNetmask).PadRight(32,'1');
       // CheckIP is always a network address (its bits after the prefix are zero), so checkIP_bin
-      // equals smallStart here.
+      // is the start of the block.
       switch (DoesOneRangeFitOrOverlapWithAnother (checkIP_bin, smallEnd, First, Last))
       {
         // IP range [checkIP:mask] inside [First:Final]
